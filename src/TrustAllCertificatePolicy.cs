@@ -11,7 +11,7 @@ namespace BriviMex.classes
         public bool CheckValidationResult(ServicePoint sp,
            X509Certificate cert, WebRequest req, int problem)
         {
-            return problem == 0;
+            return true;
         }
     }
 }

@@ -1,0 +1,4 @@
+CREATE TABLE T_STROM (ID int, STROM_ID int, PLOCHA_ID int, CISLO int, RFID nvarchar(50), DATUM datetime, SMAZAT nchar(1));
+CREATE TABLE T_STROM_SKUPINA (ID int, STROM_ID int, SMAZAT nchar(1));
+CREATE TABLE T_SIA (ID int, STROM_ID int, SMAZAT nchar(1));
+CREATE TABLE T_NEMECKA (ID int, STROM_ID int, SMAZAT nchar(1));
