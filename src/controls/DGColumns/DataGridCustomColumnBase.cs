@@ -2,6 +2,7 @@ namespace BriviMex.classes.controls.DGColumns
 {
     using System;
     using System.Drawing;
+    using System.Reflection;
     using System.Windows.Forms;
 
     /// <summary>
@@ -25,6 +26,11 @@ namespace BriviMex.classes.controls.DGColumns
                 }
                 return this.hostedControl;
             }
+        }
+
+        private PropertyInfo BoundProperty
+        {
+            get { return this.HostedControl.GetType().GetProperty(this.GetBoundPropertyName()); }
         }
 
         /// <summary>
@@ -59,7 +65,7 @@ namespace BriviMex.classes.controls.DGColumns
             object value = this.GetColumnValueAtRow(source, rowNum);
             if (value != DBNull.Value)
             {
-                this.HostedControl.GetType().GetProperty(this.GetBoundPropertyName()).SetValue(this.HostedControl, value, null);
+                this.BoundProperty.SetValue(this.HostedControl, value, null);
             }
             this.HostedControl.Bounds = bounds;
             this.HostedControl.Visible = true;
@@ -73,7 +79,7 @@ namespace BriviMex.classes.controls.DGColumns
         {
             if (this.HostedControl.Visible)
             {
-                this.SetColumnValueAtRow(dataSource, rowNum, this.HostedControl.GetType().GetProperty(this.GetBoundPropertyName()).GetValue(this.HostedControl, null));
+                this.SetColumnValueAtRow(dataSource, rowNum, this.BoundProperty.GetValue(this.HostedControl, null));
                 this.HostedControl.Visible = false;
             }
             return true;
