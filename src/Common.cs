@@ -13,13 +13,13 @@ namespace BriviMex.classes
           {
               if (exceptTables.Contains(t))
               {
-                  string query1 = "UPDATE " + t + " SET SMAZAT = N'X' WHERE " + idColumn + " = {0} AND (SMAZAT <> N'Y' OR SMAZAT IS NULL)";
-                  MSCE_DAL.RunNonQuery(query1,  new Parameters(new object[] { id }));
+                  string query = "UPDATE " + t + " SET SMAZAT = N'X' WHERE " + idColumn + " = {0} AND (SMAZAT <> N'Y' OR SMAZAT IS NULL)";
+                  MSCE_DAL.RunNonQuery(query,  new Parameters(new object[] { id }));
               }
               else
               {
-                  string query2 = "UPDATE " + t + " SET SMAZAT = N'X' WHERE " + idColumn + " = {0}";
-                  MSCE_DAL.RunNonQuery(query2,  new Parameters(new object[] { id }));
+                  string query = "UPDATE " + t + " SET SMAZAT = N'X' WHERE " + idColumn + " = {0}";
+                  MSCE_DAL.RunNonQuery(query,  new Parameters(new object[] { id }));
               }
           }                
         }
@@ -31,8 +31,8 @@ namespace BriviMex.classes
             {
                 if (exceptTables.Contains(t))
                 {
-                    string query1 = "UPDATE " + t + " SET SMAZAT = N'Y' WHERE " + idColumn + " = {0}";
-                    MSCE_DAL.RunNonQuery(query1, new Parameters(new object[] { id }));
+                    string query = "UPDATE " + t + " SET SMAZAT = N'Y' WHERE " + idColumn + " = {0}";
+                    MSCE_DAL.RunNonQuery(query, new Parameters(new object[] { id }));
                 }
             }
         }
