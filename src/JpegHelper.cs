@@ -8,17 +8,16 @@ namespace BriviMex.classes
     public static class JpegHelper
     {
         /// <summary>
-        /// gets the size of an (hopefully) JPEg image
+        /// gets the size of an (hopefully) JPEG image
         /// </summary>
         /// <returns>image size as a Size structure; throws a JpegException if the file is not a JPEG or it hits the end of the file without figuring it out.</returns>
         public static System.Drawing.Size GetJpegImageSize(String filename)
         {
             FileStream fs = null;
             BinaryReader binaryReader = null;
-            UInt16 dummyRead;
+            UInt16 marker;
             UInt16 height = 0, width = 0;
 
-            Size ret;
             bool found;
 
             try
@@ -28,35 +27,35 @@ namespace BriviMex.classes
                 binaryReader = new BinaryReader(fs);
                 // JPEG stores multi-byte fields big-endian, so the start-of-image marker must read
                 // as 0xFFD8 here; a plain little-endian read would reject every file.
-                dummyRead = binaryReader.ReadBigEndianUInt16();
+                marker = binaryReader.ReadBigEndianUInt16();
 
-                if (dummyRead != 0xFFD8)  //valid jpeg magic number
+                if (marker != 0xFFD8)  //valid jpeg magic number
                     throw new JpegException("This is not a JPEG file");
 
                 //we can assume it's a good jpeg, now figure out the dimensions
                 found = false;
 
-                dummyRead = binaryReader.ReadByte();
+                marker = binaryReader.ReadByte();
 
                 do
                 {
                     // Skip any bytes up to the next 0xFF marker prefix; this runs before each
                     // marker so stray data between segments does not stop the scan.
-                    while (dummyRead != 0xFF)
+                    while (marker != 0xFF)
                     {
-                        dummyRead = binaryReader.ReadByte();
+                        marker = binaryReader.ReadByte();
                     }
 
                     // A marker may be preceded by several 0xFF fill bytes, so keep reading until
                     // the actual marker code appears.
-                    while (dummyRead == 0xFF)
+                    while (marker == 0xFF)
                     {
-                        dummyRead = binaryReader.ReadByte();
+                        marker = binaryReader.ReadByte();
                     }
 
 
 
-                    if (dummyRead >= 0xc0 && dummyRead <= 0xc3)
+                    if (marker >= 0xc0 && marker <= 0xc3)
                     {
                         // Skip the 2-byte segment length and 1-byte sample precision so the next
                         // reads land on height, then width.
@@ -93,9 +92,7 @@ namespace BriviMex.classes
                     fs.Close();
             }
 
-            ret = new Size(width, height);
-
-            return ret;
+            return new Size(width, height);
         }
 
         public static System.Drawing.Size getNewSize(System.Drawing.Size s, int maxD)
@@ -103,7 +100,7 @@ namespace BriviMex.classes
             System.Drawing.Size s1 = new Size(s.Width, s.Height);
             if (s.Width > maxD || s.Height > maxD)
             {
-                double ratio = ((double)s.Width) / ((double)s.Height);
+                double ratio = (double)s.Width / s.Height;
                 if (s.Width > s.Height)
                 {
                     s1.Width = maxD;
